@@ -1,0 +1,15 @@
+using Utills;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace UIs
+{
+    public class MusicMuteToggle : MonoBehaviour
+    {
+        private void Awake()
+        {
+            // The toggle shows sound on, which is the opposite of the mute flag.
+            GetComponent<Toggle>().isOn = !Config.MuteMusic;
+        }
+    }
+}
