@@ -55,9 +55,7 @@ namespace GUIs
         }
         protected void LeaderboardButton()
         {
-            // Leaderboard and Menu both react to Escape. If both are shown, one key press opens
-            // the leaderboard and also loads the menu scene.
-            if (GUIKeyDown(KeyCode.Escape) || GUI.Button(new Rect(Screen.width * 0.5f - ButtonWidth * 0.5f, Screen.height * 0.5f - ButtonHeight * 0.5f, ButtonWidth, ButtonHeight), "Leaderboard"))
+            if (GUI.Button(new Rect(Screen.width * 0.5f - ButtonWidth * 0.5f, Screen.height * 0.5f - ButtonHeight * 0.5f, ButtonWidth, ButtonHeight), "Leaderboard"))
             {
                 LeaderboardFunction();
             }

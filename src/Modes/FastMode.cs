@@ -14,7 +14,7 @@ namespace Modes
             Distance = 6;
             LowestCandleHeight = 4;
             HighestCandleHeight = 4;
-            // These settings are static, so they stay in effect beyond this mode.
+            // These settings are static. The next game scene puts them back to their defaults.
             Config.GameSpeed = 1.3f;
             Config.Acceleration = 0.003f;
             Config.KillOnNextMiss = true;
