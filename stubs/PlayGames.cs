@@ -52,13 +52,12 @@ namespace GooglePlayGames
             Engine.Later(() => callback(data));
         }
 
+        /// <summary>Prints one board, or all of them when none is named.</summary>
         public void ShowLeaderboardUI(string board)
         {
             if (PlayerName == null) return;
-            foreach (var scores in Boards.Where(b => board == null || b.Key == board))
-            {
-                Debug.Log("Play Games shows leaderboard " + scores.Key + ": " + string.Join(", ", scores.Value.OrderByDescending(s => s.Value).Select(s => s.Key + " " + s.Value)));
-            }
+            Debug.Log("Play Games shows leaderboards: " + string.Join("; ", Boards.Where(b => board == null || b.Key == board)
+                .Select(b => b.Key + " " + string.Join(", ", b.Value.OrderByDescending(s => s.Value).Select(s => s.Key + " " + s.Value)))));
         }
 
         public void ShowAchievementsUI()
