@@ -53,12 +53,12 @@ namespace Example
         public static string Run(string line)
         {
             string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-            int scene = Engine.Scene;
+            int loads = Engine.Loads;
             return Capture(() =>
             {
                 Console.Write(Do(words.FirstOrDefault() ?? "", words.Length > 1 ? words[1] : ""));
                 // A scene that has just loaded draws itself in one more frame.
-                if (Engine.Scene != scene)
+                if (Engine.Loads != loads)
                 {
                     Engine.Frame();
                 }
