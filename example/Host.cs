@@ -92,7 +92,7 @@ namespace Example
                 case "menu":
                     return Menu(argument.Split(' '));
                 case "touch":
-                    GameObject target = Engine.Objects.Where(o => o.tag == argument && player != null)
+                    GameObject target = player == null ? null : Engine.Objects.Where(o => o.tag == argument)
                         .OrderBy(o => Math.Abs(o.transform.position.x - player.transform.position.x)).FirstOrDefault();
                     return player == null ? "There is no player.\n" : target == null ? "Nothing tagged '" + argument + "'.\n" : Contact(player, target);
                 case "miss":

@@ -88,6 +88,9 @@ namespace Tests
             Assert.Contains("..LOADING DATA..", Host.Run("wait 0.02"));
             Assert.Contains("Ann\nMode score: 4 (rank: 2/3)\nTotal score: 20 (rank: 1/1)\nBest score in mode: 9 by:\nBob\n", Host.Run("wait 0.1"));
             Assert.Equal(4, Config.ModeHighscore);
+            PlayGamesPlatform.Boards["<PRACTICE_LEADERBOARD_ID>"]["Ann"] = 12;
+            Host.Run("menu ReloadAllData");
+            Assert.Contains("Mode score: 12 (rank: 1/3)\nTotal score: 20 (rank: 1/1)\nSecond score in mode: 9 by:\nBob\n", Host.Run("wait 0.1"));
 
             Start(true);
             Host.Run("menu ReloadAllData");
