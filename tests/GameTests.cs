@@ -204,6 +204,12 @@ namespace Tests
             Host.Run("key P");
             Assert.Contains("Play Games shows leaderboards", Host.Run("click Leaderboard"));
             Assert.Contains("PLAY PRACTICE", Host.Run("click Menu"));
+            // Escape while paused goes to the menu and opens no leaderboard.
+            Host.Run("menu PlayModeButton");
+            Host.Run("key Escape");
+            string menu = Host.Run("key Escape");
+            Assert.Contains("PLAY PRACTICE", menu);
+            Assert.DoesNotContain("Play Games", menu);
         }
 
         [Fact]
