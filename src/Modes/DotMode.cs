@@ -31,12 +31,10 @@ namespace Modes
         protected void GenerateDot(int index)
         {
             Vector2 pos = new Vector2();
-            float random = Random.Range(-4f, 4f);
             // Half a Distance past the candle of the same index, so the dot sits midway to the
             // next candle.
             pos.x = Offset + LastPosition.x + index * Distance + Distance / 2f;
-            pos.y = random;
-            pos = new Vector2(pos.x, pos.y);
+            pos.y = Random.Range(-4f, 4f);
             GameObject dot = Instantiate(dotPrefab, pos, Quaternion.identity) as GameObject;
             dot.name = "dot";
             dot.transform.parent = Sets[SetIndex].transform;
