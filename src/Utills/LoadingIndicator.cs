@@ -9,10 +9,6 @@ namespace Utills
         public float y = 0;
         public float z = 0;
 
-        public LoadingIndicator()
-        {
-        }
-
         private void Awake()
         {
             // Needs a RectTransform here, or FixedUpdate fails.
