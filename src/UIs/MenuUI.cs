@@ -138,7 +138,7 @@ namespace UIs
             // will not run again.
             foreach (var spriteRenderer in InterfaceObjects)
             {
-                spriteRenderer.GetComponent<SpriteRenderer>().color = Config.ActiveMainColor;
+                spriteRenderer.color = Config.ActiveMainColor;
             }
             foreach (var image in Images)
             {
